@@ -1,0 +1,30 @@
+using UnityEngine;
+ 
+public class CameraFollow : MonoBehaviour {
+	public Transform player;
+	public float aheadSpeed = 0.01f;
+	public float springBackSpeed = 0.01f;
+	public float maxAhead = 5f;
+	public float minMovement = 0.01f;
+	// Use this for initialization
+	void Start () {
+
+	}
+	
+	// Update is called once per frame
+	void LateUpdate () {
+		Vector3 camPos ;
+		camPos = transform.position;
+		// Uses z = 0 so only the x and y distance to the player drives the camera.
+		Vector3 temp = new Vector3(camPos.x, transform.position.y,0);
+		Vector3 temp2 = player.transform.position - temp;
+
+		// A dead zone of 0.3 units stops jitter when the player is nearly centred; outside it the
+		// camera moves a fixed aheadSpeed per frame, not scaled by time.
+		if(temp2.magnitude > 0.3) {
+			transform.Translate(temp2.normalized * aheadSpeed, Space.World);
+			
+
+		}
+	 }
+}

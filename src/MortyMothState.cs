@@ -1,0 +1,3 @@
+using UnityEngine;
+
+public enum MortyMothState {Push, Pursue, Meander, Follow};
