@@ -80,6 +80,7 @@ public class MothFollowTargetBehaviour : MonoBehaviour {
 			localCurrentMovement = new Vector3(0.9f * localCurrentMovement.x, 0.90f * localCurrentMovement.y, 0);
 			Vector3 followVector = player.transform.position;
 			difference = followVector - transform.position;
+			currentMovement = difference * 5;
 			transform.Translate(difference * Time.deltaTime * 5, Space.World);
 		}
 		else
@@ -88,6 +89,7 @@ public class MothFollowTargetBehaviour : MonoBehaviour {
 			difference = followVector - transform.position;
 			Debug.DrawRay(transform.position, difference);
 			
+			currentMovement = difference;
 			transform.Translate(difference * Time.deltaTime, Space.World);
 		}
 		
@@ -144,9 +146,6 @@ public class MothFollowTargetBehaviour : MonoBehaviour {
 		isPushing = false;
 	}
 	
-	/// <summary>
-	/// currentMovement is never assigned here, so this always returns the zero vector.
-	/// </summary>
 	public Vector3 GetCurrentMovement()
 	{
 		return currentMovement;
