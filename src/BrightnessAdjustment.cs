@@ -49,6 +49,7 @@ public class BrightnessAdjustment : MonoBehaviour {
         {
             Debug.Log(amountToAdd);
             GameObject.FindWithTag("MainCamera").GetComponent<PostFadeToBlack>().SetAddToCeiling(amountToAdd);
+            Destroy(gameObject.GetComponent<NextScene>());
             levelsAdjsuted = true;
         }
 	}

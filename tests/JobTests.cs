@@ -252,8 +252,9 @@ public class JobTests
         Assert.Equal("Dust2", Application.loadedLevelName);
         Assert.Null(Find("Music"));
 
-        Level("Dust2");
-        Lines("1");
+        Lines("1 Fire1", "150");
+        Assert.Equal("Dust2", Application.loadedLevelName);
+        Assert.Equal(2, Tagged("Moth").Length);
         Put("Player", 24, 0);
         Lines("150");
         Assert.Equal("TitleScreen", Application.loadedLevelName);
