@@ -22,7 +22,13 @@ public static class Game
             words.RemoveRange(joystick, 2);
         }
         Register();
-        Host.Start(words.FirstOrDefault() ?? "TitleScreen");
+        string level = words.FirstOrDefault() ?? "TitleScreen";
+        if (!Host.Levels.ContainsKey(level))
+        {
+            Console.WriteLine("Unknown level " + level + "; levels: " + string.Join(", ", Host.Levels.Keys));
+            Environment.Exit(1);
+        }
+        Host.Start(level);
         Show();
         string line;
         while (!Host.QuitRequested && (line = Console.ReadLine()) != null)
@@ -47,10 +53,17 @@ public static class Game
         var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         Input.Axes.Clear();
         Input.Held.Clear();
+        bool read = int.TryParse(words[0], out int frames);
         foreach (var word in words.Skip(1))
-            if (word.Contains('=')) Input.Axes[word.Split('=')[0]] = float.Parse(word.Split('=')[1], CultureInfo.InvariantCulture);
-            else Input.Held.Add(word);
-        for (int i = 0; i < int.Parse(words[0]) && !Host.QuitRequested; i++)
+            if (!word.Contains('=')) Input.Held.Add(word);
+            else if (float.TryParse(word.Split('=')[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float value)) Input.Axes[word.Split('=')[0]] = value;
+            else read = false;
+        if (!read)
+        {
+            Console.WriteLine("A line is FRAMES [Axis=value]... [Button or Key]...");
+            return;
+        }
+        for (int i = 0; i < frames && !Host.QuitRequested; i++)
         {
             Host.Frame();
             foreach (var clip in AudioSource.Played) Console.WriteLine("sound: " + clip.name);
