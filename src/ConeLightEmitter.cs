@@ -20,6 +20,7 @@ public class ConeLightEmitter : MonoBehaviour {
 
     public GameObject emissiveToTurnOn;
     Texture objectEmissive;
+    Texture2D blackTex;
 
     bool lastFrameEnabled = false;
     float spotAngleConverted;
@@ -158,7 +159,8 @@ public class ConeLightEmitter : MonoBehaviour {
         {
             if (go == null)
                 Debug.Log(name);
-            go.renderer.enabled = enabled;
+            else
+                go.renderer.enabled = enabled;
         }
         foreach (GameObject go in lightsToTurnOn)
         {
@@ -175,7 +177,8 @@ public class ConeLightEmitter : MonoBehaviour {
             {
                 // A 1x1 black texture swapped into the emission map makes the surface stop glowing
                 // while the light is off.
-                Texture2D blackTex = new Texture2D(1, 1);
+                if (blackTex == null)
+                    blackTex = new Texture2D(1, 1);
                 blackTex.SetPixel(1, 1, Color.black);
                 blackTex.Apply();
 

@@ -83,7 +83,7 @@ public class MortyMothBehaviour : MonoBehaviour
                 transform.position = playerObject.transform.position;
             }
 
-            transform.Translate(fastMoveSpeed * transform.right * Time.deltaTime);
+            transform.Translate(fastMoveSpeed * transform.right * Time.deltaTime, Space.World);
         }
 
         if (mothState == MortyMothState.Follow)
@@ -105,7 +105,7 @@ public class MortyMothBehaviour : MonoBehaviour
 
             // Speed matches the target's movement times followMultiplier, 5% faster by default, so
             // it can catch up.
-            transform.Translate(playerObjectMovement.magnitude * followMultiplier * transform.right * Time.deltaTime);
+            transform.Translate(playerObjectMovement.magnitude * followMultiplier * transform.right * Time.deltaTime, Space.World);
         }
 
         if (mothState == MortyMothState.Meander)
@@ -114,7 +114,7 @@ public class MortyMothBehaviour : MonoBehaviour
             // and steer back when near the edge.
             if (playerDisplacement.magnitude < pursueRadius - 0.5)
             {
-                    transform.Rotate(new Vector3(0, 0, Mathf.Sin(Time.time + randomSinOffset)));
+                    transform.Rotate(new Vector3(0, 0, Mathf.Sin(Time.time + randomSinOffset) * rotationSpeed * Time.deltaTime));
             }
             else
             {
@@ -134,7 +134,7 @@ public class MortyMothBehaviour : MonoBehaviour
                 }
             }
 
-            transform.Translate(slowMoveSpeed * transform.right * Time.deltaTime);
+            transform.Translate(slowMoveSpeed * transform.right * Time.deltaTime, Space.World);
         }
 
         ArrayList localMothArray = GameObject.FindWithTag("FlockManager").GetComponent<MortyMothManager>().mothArray();
@@ -159,9 +159,7 @@ public class MortyMothBehaviour : MonoBehaviour
                 }
             }
 
-            // Translate defaults to local space, so this world-space displacement is applied along
-            // the moth's own axes.
-            transform.Translate(playerDisplacement.normalized * slowMoveSpeed * 5 * Time.deltaTime);
+            transform.Translate(playerDisplacement.normalized * slowMoveSpeed * 5 * Time.deltaTime, Space.World);
        
             foreach (GameObject mosquitoEntry in localMothArray)
             {
@@ -175,7 +173,7 @@ public class MortyMothBehaviour : MonoBehaviour
 
             }
 
-            transform.Translate(totalSeparationDirection * Time.deltaTime * slowMoveSpeed);
+            transform.Translate(totalSeparationDirection * Time.deltaTime * slowMoveSpeed, Space.World);
         }
 
         totalSeparationDirection = new Vector3();
@@ -192,6 +190,6 @@ public class MortyMothBehaviour : MonoBehaviour
 
         }
 
-        transform.Translate(totalSeparationDirection * Time.deltaTime * slowMoveSpeed);
+        transform.Translate(totalSeparationDirection * Time.deltaTime * slowMoveSpeed, Space.World);
     }
 }

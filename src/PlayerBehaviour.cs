@@ -74,13 +74,14 @@ public class PlayerBehaviour : MonoBehaviour {
 		bool lightNearby = false;
 		
 		// Both arrays must hold at least one object, otherwise indexing throws. The search skips
-		// lit lamps, but element 0 is kept even when it is lit.
+		// lit lamps; element 0 is kept only when no lamp is unlit.
 		GameObject closestLight = lightArray[0];
 		GameObject closestCorpse = corpseArray[0];
 		
 		foreach(GameObject g in lightArray)
 		{
-			if((g.transform.position - transform.position).magnitude < (closestLight.transform.position - transform.position).magnitude
+			if(((g.transform.position - transform.position).magnitude < (closestLight.transform.position - transform.position).magnitude
+			    || closestLight.GetComponent<LightEmitter>().GetEnabled())
 			   && !g.GetComponent<LightEmitter>().GetEnabled())
 			{
 				closestLight = g;

@@ -62,7 +62,7 @@ public class PlayerMeshOrientation : MonoBehaviour {
 				}
 				
 				// Pitch and roll both follow vertical speed, scaled by pitchMultiplier.
-				transform.eulerAngles = new Vector3(baseRotation.z + inputz.y * pitchMultiplier, transform.eulerAngles.y, 
+				transform.eulerAngles = new Vector3(baseRotation.x + inputz.y * pitchMultiplier, transform.eulerAngles.y, 
 											    baseRotation.z + inputz.y * pitchMultiplier);
 	}
 }

@@ -16,6 +16,7 @@ public class PointLightEmitter : MonoBehaviour {
 	public GameObject emissiveToTurnOn;
 	
 	Texture objectEmissive;
+	Texture2D newTexture;
 	GameObject[] dustParticles;
 	
 	void Start () 
@@ -100,9 +101,10 @@ public class PointLightEmitter : MonoBehaviour {
 		{
 			if(enabled == false)
 			{
-				// A 1x1 texture whose pixel is set black is swapped in to remove the glow, and a
-				// new texture is created on each call while off.
-				Texture2D newTexture = new Texture2D(1, 1);
+				// A 1x1 texture whose pixel is set black is swapped in to remove the glow; it is
+				// created on the first call while off and kept for the next.
+				if (newTexture == null)
+					newTexture = new Texture2D(1, 1);
 				newTexture.SetPixel(1, 1, Color.black);
 				newTexture.Apply();
 

@@ -58,6 +58,12 @@ public class PostFadeToBlack : ImageEffectBase {
 		Graphics.Blit (source, destination, material);
 	}
 
+	void OnDestroy ()
+	{
+		if(whiteMaterial)
+			DestroyImmediate(whiteMaterial);
+	}
+
 	public void SetAddToCeiling(float temp)
 	{
 		addToCeiling = temp;

@@ -50,6 +50,7 @@ public class StartAndExitButtons : MonoBehaviour {
 					gameObject.renderer.material =controlPage;
 					currentSelection = MenuOption.ControlPage;
 					arrow.renderer.enabled = false;
+					break;
 				}
 				arrow.transform.localPosition = new Vector3(arrow.transform.localPosition.x, 0.341f, arrow.transform.localPosition.z);
 				if(Input.GetAxis("Vertical")< 0 || Input.GetKeyDown(KeyCode.DownArrow)){

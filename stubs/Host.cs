@@ -92,7 +92,7 @@ namespace UnityEngine
                 pending.Remove(component);
                 return;
             }
-            var g = (GameObject)obj;
+            if (!(obj is GameObject g)) return;
             foreach (var child in g.transform.children.ToList()) Remove(child.gameObject);
             g.transform.parent = null;
             foreach (var c in g.components) c.destroyed = true;

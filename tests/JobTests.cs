@@ -61,6 +61,11 @@ public class JobTests
         Assert.True(Find("Respawn2").GetComponent<RespawnPointBehaviour>().enabled);
         Assert.Equal("Glow", Find("ConeGlow").renderer.material.GetTexture("_EmissionMap").name);
         Assert.Contains("sound: Light", said);
+
+        Put("Player", -2, -0.5f); // the lit StartLight is nearer than this unlit lamp
+        Put("PointGameLightTut", -2, -3.1f);
+        Lines("1 Fire1", "60");
+        Assert.True(Lit("PointGameLightTut"));
     }
 
     [Fact]
@@ -101,8 +106,10 @@ public class JobTests
         Lines("5");
         Assert.Equal(MortyMothState.Meander, State(Find("Moth")));
         Put("Moth", 6, 0);
+        Find("Moth").transform.rotation = Quaternion.Euler(0, 0, 90);
         Lines("1");
         Assert.Equal(MortyMothState.Pursue, State(Find("Moth")));
+        Assert.True(At("Moth").y > 0.1f); // along its heading
 
         Lines("1 Fire1", "1");
         Assert.Equal(2, Find("Flock").GetComponent<MortyMothManager>().mothArray().Count);
@@ -110,7 +117,7 @@ public class JobTests
         foreach (var (moth, y) in new[] { ("Moth", 1f), ("Moth(Clone)", 1.1f) })
         {
             Put(moth, -1, y);
-            Find(moth).transform.rotation = Quaternion.Euler(0, 0, 0);
+            Find(moth).transform.rotation = Quaternion.Euler(0, 0, 180);
         }
         Lines("5");
         Assert.True((At("Moth") - At("Moth(Clone)")).magnitude > 0.2f);
@@ -135,6 +142,10 @@ public class JobTests
         Lines("60 Vertical2=1");
         Assert.True(At("spool").y > 2.05f);
         Assert.All(Tagged("Moth"), moth => Assert.Equal(MortyMothState.Push, State(moth)));
+        Put("Moth", 2, 1.5f);
+        Find("Moth").transform.rotation = Quaternion.Euler(0, 0, 180);
+        Lines("5 Vertical2=1");
+        Assert.True(At("Moth").x > 2.3f); // towards the target, whichever way it faces
 
         Assert.Contains("Bump", Lines("100 Vertical2=1"));
     }
@@ -195,6 +206,8 @@ public class JobTests
         Lines("1 Fire1");
         Assert.Equal("ControlsPage", Menu());
         Lines("1 UpArrow");
+        Assert.Equal("PauseMenu", Menu());
+        Lines("20", "1 Fire1 Vertical=-1", "1 UpArrow");
         Assert.Equal("PauseMenu", Menu());
 
         Lines("20 DownArrow", "1");
