@@ -117,7 +117,7 @@ public class JobTests
         foreach (var (moth, y) in new[] { ("Moth", 1f), ("Moth(Clone)", 1.1f) })
         {
             Put(moth, -1, y);
-            Find(moth).transform.rotation = Quaternion.Euler(0, 0, 180);
+            Find(moth).transform.rotation = Quaternion.Euler(0, 0, 0);
         }
         Lines("5");
         Assert.True((At("Moth") - At("Moth(Clone)")).magnitude > 0.2f);
