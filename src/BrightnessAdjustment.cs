@@ -33,9 +33,9 @@ public class BrightnessAdjustment : MonoBehaviour {
 			// The marker's x follows the offset, so -1.5..1.5 maps to x -6.9..6.9.
 			objectToMove.transform.position = new Vector3(amountToAdd*4.6f,objectToMove.transform.position.y, objectToMove.transform.position.z);
 
-			PostFadeToBlack tempFtb = GameObject.FindWithTag("MainCamera").GetComponent<PostFadeToBlack>();
+			PostFadeToBlack postFadeToBlack = GameObject.FindWithTag("MainCamera").GetComponent<PostFadeToBlack>();
 
-			tempFtb.SetAddToCeiling(amountToAdd);
+			postFadeToBlack.SetAddToCeiling(amountToAdd);
 
 		}
 

@@ -16,13 +16,13 @@ public class CameraFollow : MonoBehaviour {
 		Vector3 camPos ;
 		camPos = transform.position;
 		// Uses z = 0 so only the x and y distance to the player drives the camera.
-		Vector3 temp = new Vector3(camPos.x, transform.position.y,0);
-		Vector3 temp2 = player.transform.position - temp;
+		Vector3 flatCamPos = new Vector3(camPos.x, transform.position.y,0);
+		Vector3 toPlayer = player.transform.position - flatCamPos;
 
 		// A dead zone of 0.3 units stops jitter when the player is nearly centred; outside it the
 		// camera moves a fixed aheadSpeed per frame, not scaled by time.
-		if(temp2.magnitude > 0.3) {
-			transform.Translate(temp2.normalized * aheadSpeed, Space.World);
+		if(toPlayer.magnitude > 0.3) {
+			transform.Translate(toPlayer.normalized * aheadSpeed, Space.World);
 			
 
 		}

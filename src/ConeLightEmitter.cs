@@ -126,19 +126,19 @@ public class ConeLightEmitter : MonoBehaviour {
         return enabled;
     }
 
-    public void SetEnabled(bool temp)
+    public void SetEnabled(bool value)
     {
         if (!enabled)
         {
-            if (temp) {
+            if (value) {
                 SpawnLights();
             }
         }
-        enabled = temp;
+        enabled = value;
         enabledChange();
         // Always true after the assignment above, so the "Light" sound plays on every call,
         // including switching off.
-        if(temp == enabled)
+        if(value == enabled)
             if (GetComponent<SoundManager>())
                 GetComponent<SoundManager>().PlaySound("Light");
     }

@@ -120,28 +120,28 @@ public class GUIManager : MonoBehaviour {
         }
     }
 
-    public void SetMothCounterEnabled(bool temp)
+    public void SetMothCounterEnabled(bool counterEnabled)
     {
-        mothCounterEnabled = temp;
+        mothCounterEnabled = counterEnabled;
     }
 
-    public void DisplayButtonHint(bool temp, GameObject light)
+    public void DisplayButtonHint(bool display, GameObject light)
     {
-        buttonHintEnabled = temp;
+        buttonHintEnabled = display;
         // Switching to a different light restarts its fade from zero; the same light keeps its
         // current alpha.
-        if (temp && currentLight != light)
+        if (display && currentLight != light)
         {
             currentLight = light;
             buttonHintTransparency = 0.0f;
         }
     }
 
-    public void DisplayMothHint(bool temp, GameObject moth)
+    public void DisplayMothHint(bool display, GameObject moth)
     {
-        mothHintEnabled = temp;
+        mothHintEnabled = display;
         // Same rule as the button hint: a new moth restarts the fade.
-        if (temp && currentMoth != moth)
+        if (display && currentMoth != moth)
         {
             currentMoth = moth;
             mothHintTransparency = 0.0f;

@@ -61,16 +61,16 @@ public class PointLightEmitter : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Every linked object follows the new state. Since temp always equals enabled after
+	/// Every linked object follows the new state. Since value always equals enabled after
 	/// assignment, the Light sound plays on every call, including when turning off.
 	/// </summary>
-	public void SetEnabled(bool temp)
+	public void SetEnabled(bool value)
 	{
-		enabled = temp;
+		enabled = value;
 	
 		enabledChange();
 		
-		if (temp == enabled)
+		if (value == enabled)
 		{
 			GetComponent<SoundManager>().PlaySound("Light");
 		}

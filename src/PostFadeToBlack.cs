@@ -64,8 +64,8 @@ public class PostFadeToBlack : ImageEffectBase {
 			DestroyImmediate(whiteMaterial);
 	}
 
-	public void SetAddToCeiling(float temp)
+	public void SetAddToCeiling(float amount)
 	{
-		addToCeiling = temp;
+		addToCeiling = amount;
 	}
 }

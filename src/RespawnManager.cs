@@ -15,9 +15,9 @@ public class RespawnManager : MonoBehaviour {
 
 	}
 	
-	public void CurrentRespawnPoint(GameObject temp)
+	public void CurrentRespawnPoint(GameObject respawnPoint)
 	{
-		currentRespawn = temp;
+		currentRespawn = respawnPoint;
 	}
 	
 	/// <summary>

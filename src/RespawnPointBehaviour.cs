@@ -31,8 +31,8 @@ public class RespawnPointBehaviour : MonoBehaviour {
 			}
 		}
 	
-	public void SetEnabled(bool temp)
+	public void SetEnabled(bool value)
 	{
-		enabled = temp;
+		enabled = value;
 	}
 }

@@ -17,10 +17,10 @@ public class TrailBehaviour : MonoBehaviour {
 	// Update is called once per frame
 	void Update () 
 	{
-		Vector3 tempDistance = transform.position - targetGameObject.transform.position;
+		Vector3 distance = transform.position - targetGameObject.transform.position;
 		// Within 0.2 units the trail lights whichever emitter types the target has, then removes
 		// itself.
-		if (tempDistance.magnitude < 0.2)
+		if (distance.magnitude < 0.2)
 		{
 			if(targetGameObject.GetComponent<LightEmitter>())
 			{
@@ -35,12 +35,12 @@ public class TrailBehaviour : MonoBehaviour {
 		}
 
 		//move the game object towards the thing it is trail behind
-		transform.Translate(-tempDistance.normalized *Time.deltaTime * speed ,Space.World );
+		transform.Translate(-distance.normalized *Time.deltaTime * speed ,Space.World );
 	}
 
 
-	public void SetTarget(GameObject temp)
+	public void SetTarget(GameObject target)
 	{
-		targetGameObject= temp;
+		targetGameObject= target;
 	}
 }

@@ -50,18 +50,18 @@ public class Tutorial : MonoBehaviour {
 		}
 		//fade stuff
 		if(fading){
-			Color temp = renderer.material.GetColor("_TintColor");
+			Color color = renderer.material.GetColor("_TintColor");
 			// Alpha changes 0.5 per second, clamped to 0..0.5, so a full fade takes about one
 			// second.
-			temp.a -= 0.5f * Time.deltaTime;
-			temp.a = Mathf.Clamp(temp.a, 0, 0.5f);
-			renderer.material.SetColor("_TintColor", temp);
+			color.a -= 0.5f * Time.deltaTime;
+			color.a = Mathf.Clamp(color.a, 0, 0.5f);
+			renderer.material.SetColor("_TintColor", color);
 		}
 		else{
-			Color temp = renderer.material.GetColor("_TintColor");
-			temp.a += 0.5f * Time.deltaTime;
-			temp.a =Mathf.Clamp(temp.a, 0, 0.5f);
-			renderer.material.SetColor("_TintColor", temp);
+			Color color = renderer.material.GetColor("_TintColor");
+			color.a += 0.5f * Time.deltaTime;
+			color.a =Mathf.Clamp(color.a, 0, 0.5f);
+			renderer.material.SetColor("_TintColor", color);
 
 		}
 
@@ -84,8 +84,8 @@ public class Tutorial : MonoBehaviour {
 	//triggers
 	void PlayerMovementTrigger()
 	{
-		GameObject tempPlayer = GameObject.FindWithTag("Player");
-		if(tempPlayer.GetComponent<PlayerBehaviour>().GetCurrentMovement().magnitude>0)
+		GameObject player = GameObject.FindWithTag("Player");
+		if(player.GetComponent<PlayerBehaviour>().GetCurrentMovement().magnitude>0)
 		{
 			fading = true;
 			hasBeenTriggered = true;
