@@ -3,7 +3,7 @@ using UnityEngine;
 public class BrightnessAdjustment : MonoBehaviour {
 	private float amountToAdd = 0f;
 	public GameObject objectToMove;
-    bool levelsAdjsuted;
+    bool levelsAdjusted;
 
 	// Use this for initialization
 	void Start () {
@@ -45,12 +45,12 @@ public class BrightnessAdjustment : MonoBehaviour {
         }
 
         // Applied only once per object lifetime, on the first frame "Dust2" is loaded.
-        if (Application.loadedLevelName == "Dust2" && !levelsAdjsuted)
+        if (Application.loadedLevelName == "Dust2" && !levelsAdjusted)
         {
             Debug.Log(amountToAdd);
             GameObject.FindWithTag("MainCamera").GetComponent<PostFadeToBlack>().SetAddToCeiling(amountToAdd);
             Destroy(gameObject.GetComponent<NextScene>());
-            levelsAdjsuted = true;
+            levelsAdjusted = true;
         }
 	}
 }

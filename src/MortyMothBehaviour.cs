@@ -161,14 +161,14 @@ public class MortyMothBehaviour : MonoBehaviour
 
             transform.Translate(playerDisplacement.normalized * slowMoveSpeed * 5 * Time.deltaTime, Space.World);
        
-            foreach (GameObject mosquitoEntry in localMothArray)
+            foreach (GameObject mothEntry in localMothArray)
             {
-                Vector3 separationMothDisplacement = transform.position - mosquitoEntry.transform.position;
+                Vector3 separationMothDisplacement = transform.position - mothEntry.transform.position;
                 // While pushing, moths pack five times tighter (0.2 with the default
                 // separationDistance) before repelling.
                 if (separationMothDisplacement.magnitude < separationDistance/5)
                 {
-                    totalSeparationDirection += (transform.position - mosquitoEntry.transform.position).normalized;
+                    totalSeparationDirection += (transform.position - mothEntry.transform.position).normalized;
                 }
 
             }
@@ -180,12 +180,12 @@ public class MortyMothBehaviour : MonoBehaviour
 
         // The list includes this moth itself; its zero displacement normalises to zero and adds no
         // push.
-        foreach (GameObject mosquitoEntry in localMothArray)
+        foreach (GameObject mothEntry in localMothArray)
         {
-            Vector3 separationMothDisplacement = transform.position - mosquitoEntry.transform.position;
+            Vector3 separationMothDisplacement = transform.position - mothEntry.transform.position;
             if (separationMothDisplacement.magnitude < separationDistance)
             {
-                totalSeparationDirection += (transform.position - mosquitoEntry.transform.position).normalized;
+                totalSeparationDirection += (transform.position - mothEntry.transform.position).normalized;
             }
 
         }

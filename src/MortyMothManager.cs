@@ -24,9 +24,9 @@ public class MortyMothManager : MonoBehaviour {
         {
             mothIgnoreCollision(mothPrimitiveArray);
             moths.RemoveRange(0, moths.Count);
-            foreach (GameObject mosquito in mothPrimitiveArray)
+            foreach (GameObject moth in mothPrimitiveArray)
             {
-                moths.Add(mosquito);
+                moths.Add(moth);
             }
         }
 	}

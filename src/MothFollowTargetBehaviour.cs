@@ -130,8 +130,8 @@ public class MothFollowTargetBehaviour : MonoBehaviour {
 			isPushing = true;
 			// The ratio of moths in the scene to moths the box needs. The box is pushed only when
 			// enough moths exist, or when it needs none.
-			float num = (float)GameObject.FindGameObjectsWithTag("Moth").Length / (float)collision.collider.GetComponent<BoxBehaviour>().GetMothsToMove();
-			if(num >= 1 || collision.collider.GetComponent<BoxBehaviour>().GetMothsToMove() == 0)
+			float mothRatio = (float)GameObject.FindGameObjectsWithTag("Moth").Length / collision.collider.GetComponent<BoxBehaviour>().GetMothsToMove();
+			if(mothRatio >= 1 || collision.collider.GetComponent<BoxBehaviour>().GetMothsToMove() == 0)
 			{
 				// The push is a unit-length force along the steering offset, applied once per
 				// contact frame.

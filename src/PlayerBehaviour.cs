@@ -138,23 +138,23 @@ public class PlayerBehaviour : MonoBehaviour {
 			Vector3 vector3LightPosition = new Vector3(closestLight.transform.position.x, closestLight.transform.position.y, 0);
 			Vector3 differenceLight = vector3LightPosition - transform.position;
 			
-			RaycastHit Hit;
-			RaycastHit Hit2;
-			Physics.Raycast(transform.position, (closestCorpse.transform.position - transform.position), out Hit, activationRange);
-			Physics.Raycast(transform.position, (differenceLight), out Hit2, activationRange);
+			RaycastHit corpseHit;
+			RaycastHit lightHit;
+			Physics.Raycast(transform.position, (closestCorpse.transform.position - transform.position), out corpseHit, activationRange);
+			Physics.Raycast(transform.position, (differenceLight), out lightHit, activationRange);
 			
-			Vector3 v4 = Hit2.point - transform.position;
+			Vector3 lightHitOffset = lightHit.point - transform.position;
 			// The lamp counts as reachable when the ray hit lies within 0.7 of the lamp's centre.
 			// A ray that hits nothing gives a zero point, so this test then compares the player's
 			// distance from the origin.
-			if(v4.magnitude + 0.7f >= differenceLight.magnitude)
+			if(lightHitOffset.magnitude + 0.7f >= differenceLight.magnitude)
 			{
 				closerToLight = true;
 			}
 			
-			if(Hit.collider != null)
+			if(corpseHit.collider != null)
 			{
-				if(Hit.collider.tag == "Corpse")
+				if(corpseHit.collider.tag == "Corpse")
 				{
 					closerToCorpse = true;
 				}
@@ -215,9 +215,9 @@ public class PlayerBehaviour : MonoBehaviour {
 		}
 		
 		guiTimer += Time.deltaTime;
-		Vector3 values = closestLight.transform.position - transform.position;
+		Vector3 lightDisplacement = closestLight.transform.position - transform.position;
 		// The hint radius grows by 1 per 5 seconds since the last lamp activation.
-		if (values.magnitude < activationRange + guiTimer / 5.0f)
+		if (lightDisplacement.magnitude < activationRange + guiTimer / 5.0f)
 		{
 			if (!closestLight.GetComponent<LightEmitter>().GetEnabled())
 				GameObject.FindWithTag("GUIManager").GetComponent<GUIManager>().DisplayButtonHint(true, closestLight);

@@ -18,7 +18,7 @@ public class PlayerMeshOrientation : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 	
-		Vector3 inputz = playerScript.GetCurrentMovement();
+		Vector3 movement = playerScript.GetCurrentMovement();
 		
 		if(Input.GetAxis("Horizontal") < 0 && !turnedLeft)
 		{
@@ -62,7 +62,7 @@ public class PlayerMeshOrientation : MonoBehaviour {
 				}
 				
 				// Pitch and roll both follow vertical speed, scaled by pitchMultiplier.
-				transform.eulerAngles = new Vector3(baseRotation.x + inputz.y * pitchMultiplier, transform.eulerAngles.y, 
-											    baseRotation.z + inputz.y * pitchMultiplier);
+				transform.eulerAngles = new Vector3(baseRotation.x + movement.y * pitchMultiplier, transform.eulerAngles.y, 
+											    baseRotation.z + movement.y * pitchMultiplier);
 	}
 }
