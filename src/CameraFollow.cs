@@ -13,8 +13,7 @@ public class CameraFollow : MonoBehaviour {
 	
 	// Update is called once per frame
 	void LateUpdate () {
-		Vector3 camPos ;
-		camPos = transform.position;
+		Vector3 camPos = transform.position;
 		// Uses z = 0 so only the x and y distance to the player drives the camera.
 		Vector3 flatCamPos = new Vector3(camPos.x, transform.position.y,0);
 		Vector3 toPlayer = player.transform.position - flatCamPos;

@@ -57,21 +57,18 @@ public class ConeLightEmitter : MonoBehaviour {
 
         if (enabled)
         {
-            float spotAngleConverted;
-            spotAngleConverted = spotAngleDegrees;
-
             // The yellow rays mark the cone edges at plus and minus spotAngleDegrees around
             // transform.right; the red ones sit 1 degree further out, matching the tolerance in
             // IsLineOfSight.
-            Vector3 movePos = Quaternion.Euler(0, 0, spotAngleConverted) * transform.right;
-            Vector3 movePos2 = Quaternion.Euler(0, 0, -spotAngleConverted) * transform.right;
-            Vector3 correction = Quaternion.Euler(0, 0, spotAngleConverted + 1) * transform.right;
-            Vector3 correction2 = Quaternion.Euler(0, 0, -spotAngleConverted - 1) * transform.right;
+            Vector3 edge = Quaternion.Euler(0, 0, spotAngleDegrees) * transform.right;
+            Vector3 edge2 = Quaternion.Euler(0, 0, -spotAngleDegrees) * transform.right;
+            Vector3 outerEdge = Quaternion.Euler(0, 0, spotAngleDegrees + 1) * transform.right;
+            Vector3 outerEdge2 = Quaternion.Euler(0, 0, -spotAngleDegrees - 1) * transform.right;
 
-            Debug.DrawRay(transform.position, movePos * lightRange, Color.yellow);
-            Debug.DrawRay(transform.position, movePos2 * lightRange, Color.yellow);
-            Debug.DrawRay(transform.position, correction * lightRange, Color.red);
-            Debug.DrawRay(transform.position, correction2 * lightRange, Color.red);
+            Debug.DrawRay(transform.position, edge * lightRange, Color.yellow);
+            Debug.DrawRay(transform.position, edge2 * lightRange, Color.yellow);
+            Debug.DrawRay(transform.position, outerEdge * lightRange, Color.red);
+            Debug.DrawRay(transform.position, outerEdge2 * lightRange, Color.red);
        
      }
         lastFrameEnabled = enabled;
@@ -96,16 +93,14 @@ public class ConeLightEmitter : MonoBehaviour {
         if (!enabled)
             return false;
 
-        Vector3 originDisplacement;
         // Points from the test position to the light, so it is the reverse of the light's facing
         // direction.
-        originDisplacement = transform.position - testPosition;
+        Vector3 originDisplacement = transform.position - testPosition;
 
         if (originDisplacement.magnitude > lightRange)
             return false;
 
-        float angle;
-        angle = Vector3.Dot(transform.right, originDisplacement.normalized);
+        float angle = Vector3.Dot(transform.right, originDisplacement.normalized);
 
         // Clamped to -1..1 by the dot of unit vectors, so Acos gives 0..180 degrees.
         angle = Mathf.Acos(angle) * 180 / Mathf.PI;

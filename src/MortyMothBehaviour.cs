@@ -139,8 +139,7 @@ public class MortyMothBehaviour : MonoBehaviour
 
         ArrayList localMothArray = GameObject.FindWithTag("FlockManager").GetComponent<MortyMothManager>().mothArray();
 
-        Vector3 totalSeparationDirection;
-        totalSeparationDirection = new Vector3();
+        Vector3 totalSeparationDirection = new Vector3();
 
         if (mothState == MortyMothState.Push)
         {

@@ -7,16 +7,14 @@ public class MortyMothManager : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-        GameObject[] mothPrimitiveArray;
-        mothPrimitiveArray = GameObject.FindGameObjectsWithTag("Moth");
+        GameObject[] mothPrimitiveArray = GameObject.FindGameObjectsWithTag("Moth");
 
         mothIgnoreCollision(mothPrimitiveArray);
 	}
 	
 	// Update is called once per frame
 	void Update () {
-        GameObject[] mothPrimitiveArray;
-        mothPrimitiveArray = GameObject.FindGameObjectsWithTag("Moth");
+        GameObject[] mothPrimitiveArray = GameObject.FindGameObjectsWithTag("Moth");
 
         // Rebuilds only when the tag count changes, so a swap of one moth for another at the same
         // count is not picked up.
