@@ -71,7 +71,7 @@ public class GUIManager : MonoBehaviour {
         // bottom-left.
         GUI.Label(new Rect(0, Screen.height - ((float)Screen.height / 15) * (size), ((float)Screen.width /15) * size,  ((float)Screen.height / 15) * size ), mothCounterContent, mothCounterStyle);
         // Integer division: 1920 wide gives 38 * 15 = 570 point text.
-        mothCounterStyle.fontSize = ((int)(Screen.width / 50) * (int)size);
+        mothCounterStyle.fontSize = ((Screen.width / 50) * (int)size);
 
 
 

@@ -34,7 +34,7 @@ public class SoulCollectionBehaviour : MonoBehaviour {
 			transform.position = Vector3.Slerp(originalPosition, randomPosition, time);
 			if(time >= 1.0f)
 			{
-				isTravelingOut = (false);
+				isTravelingOut = false;
 				time = 0;
 			}
 				
